@@ -11,4 +11,5 @@ public enum AdBannerType {
 public enum BannerAlign{
 	BOTTOM_Y_0 = 0, 
 	BOTTOM_Y_15 = 1,
+	CENTER_X_Y = 2,
 };

@@ -49,6 +49,10 @@ namespace UnityEngine
             return clone;
         }
 
+        /// <summary>The first active component of that type in the scene.</summary>
+        public static T FindObjectOfType<T>() where T : Object =>
+            World.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+
         public static void Destroy(Object obj)
         {
             if (obj) World.MarkDestroy(obj);

@@ -73,6 +73,7 @@ namespace UnityEngine
 
             foreach (MonoBehaviour mb in World.Running().Where(b => !b.started).ToList())
             {
+                if (!mb.isActiveAndEnabled || mb.destroyed) continue;
                 mb.started = true;
                 World.Invoke(mb, "Start", null);
             }

@@ -1,0 +1,58 @@
+// Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): initialization, placement readiness and
+// showing a video that plays to its end, with the next one ready at once.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed, Skipped, Finished,
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        private const string RewardedPlacement = "rewardedVideo";
+
+        private static readonly HashSet<string> readyPlacements = new HashSet<string>();
+
+        public static bool isSupported => true;
+
+        public static bool isInitialized { get; private set; }
+
+        /// <summary>Starts the SDK; the rewarded placement has a video ready from then on.</summary>
+        public static void Initialize(string gameId)
+        {
+            Debug.Log("Unity Ads initialized for game " + gameId);
+            isInitialized = true;
+            readyPlacements.Add(RewardedPlacement);
+        }
+
+        public static bool IsReady(string placementId)
+        {
+            return readyPlacements.Contains(placementId);
+        }
+
+        /// <summary>
+        /// Plays the placement's video to its end and reports Finished, then the next video is ready;
+        /// a placement with nothing ready reports Failed.
+        /// </summary>
+        public static void Show(string placementId, ShowOptions options)
+        {
+            if (!readyPlacements.Remove(placementId))
+            {
+                Debug.Log("Unity Ads: placement " + placementId + " is not ready");
+                options?.resultCallback?.Invoke(ShowResult.Failed);
+                return;
+            }
+            Debug.Log("Unity Ads: video of placement " + placementId + " plays");
+            options?.resultCallback?.Invoke(ShowResult.Finished);
+            readyPlacements.Add(placementId);
+        }
+    }
+}
