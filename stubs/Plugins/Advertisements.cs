@@ -19,7 +19,9 @@ namespace UnityEngine.Advertisements
     {
         private const string RewardedPlacement = "rewardedVideo";
 
-        private static readonly HashSet<string> readyPlacements = new HashSet<string>();
+        private static HashSet<string> readyList;
+
+        private static HashSet<string> readyPlacements => readyList ??= new HashSet<string>();
 
         public static bool isSupported => true;
 

@@ -42,9 +42,12 @@ namespace ChartboostSDK
             public int frame;
         }
 
-        private static readonly HashSet<string> cachedInterstitials = new HashSet<string>();
-        private static readonly HashSet<string> cachedVideos = new HashSet<string>();
-        private static readonly List<Request> requests = new List<Request>();
+        private static HashSet<string> interstitialCache, videoCache;
+        private static List<Request> requestList;
+
+        private static HashSet<string> cachedInterstitials => interstitialCache ??= new HashSet<string>();
+        private static HashSet<string> cachedVideos => videoCache ??= new HashSet<string>();
+        private static List<Request> requests => requestList ??= new List<Request>();
 
         public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
         public static event Action<CBLocation> didDismissRewardedVideo;

@@ -156,7 +156,9 @@ namespace GoogleMobileAds.Api
         private bool loaded;
         private string adUnitId;
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        private static RewardBasedVideoAd instance;
+
+        public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
