@@ -62,10 +62,11 @@ public static class MainScene
         for (int i = 0; i < RoleCount; i++) ui.PrefabRole[i] = Role(i);
         ui.PrefabsMode1R1R2 = new[] { Follower("FollowUp1"), Follower("FollowUp2") };
         ui.PrefabsMode2R1R2 = new[] { Follower("FollowSide1"), Follower("FollowSide2") };
-        ui.animatorMode1 = Controller("Mode1Anim");
-        ui.animatorMode2 = Controller("Mode2Anim");
-        ui.animatorGameStart = Controller("GameStartAnim");
-        ui.animatorSetting = Controller("SettingAnim");
+        // The start screen's animations slide it off the screen for a run and back for the menu.
+        ui.animatorMode1 = Controller("Mode1Anim", new Vector3(0, 1400, 0));
+        ui.animatorMode2 = Controller("Mode2Anim", new Vector3(0, 1400, 0));
+        ui.animatorGameStart = Controller("GameStartAnim", Vector3.zero);
+        ui.animatorSetting = Controller("SettingAnim", Vector3.zero);
 
         Transform back = Ui("Background", canvas).transform;
         ui.bgL = Img("BgL", back, -180, 0);
@@ -270,7 +271,8 @@ public static class MainScene
         change.Bg2 = bg2.gameObject;
     }
 
-    static RuntimeAnimatorController Controller(string name) => new RuntimeAnimatorController { name = name };
+    static RuntimeAnimatorController Controller(string name, Vector3 end) =>
+        new RuntimeAnimatorController { name = name, endPosition = end };
 
     static AudioClip Clip(string name) => new AudioClip { name = name };
 

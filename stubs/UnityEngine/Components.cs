@@ -12,11 +12,25 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public class RuntimeAnimatorController : Object { }
+    /// <summary>An animator controller. No clip is played here: its animation's end, when one is given, is where it leaves the object.</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        public Vector3? endPosition;
+    }
 
     public class Animator : Behaviour
     {
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        RuntimeAnimatorController controller;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get => controller;
+            set
+            {
+                controller = value;
+                if (value?.endPosition is Vector3 end) transform.localPosition = end;
+            }
+        }
 
         /// <summary>The last trigger set, shown in the screen print.</summary>
         public string lastTrigger { get; private set; }

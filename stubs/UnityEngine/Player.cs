@@ -170,7 +170,7 @@ namespace UnityEngine
         public static string Look()
         {
             var sb = new StringBuilder();
-            foreach (GameObject go in World.Objects.Where(g => g.activeInHierarchy))
+            foreach (GameObject go in World.Objects.Where(g => g.activeInHierarchy && OnScreen(g.transform)))
             {
                 var parts = new List<string>();
                 if (go.GetComponent<Text>() is Text text) parts.Add("text \"" + text.text + "\"" + (text.color.a < 1 ? $" alpha {text.color.a:0.##}" : ""));
@@ -186,6 +186,10 @@ namespace UnityEngine
             }
             return sb.ToString();
         }
+
+        /// <summary>UI elements (canvas pixels, centred) count as on screen inside the screen's size; world objects always do.</summary>
+        static bool OnScreen(Transform t) =>
+            !(t is RectTransform) || Math.Abs(t.position.x) <= Screen.width / 2 && Math.Abs(t.position.y) <= Screen.height / 2;
 
         static string Tint(Color c) => c.r == 1 && c.g == 1 && c.b == 1 && c.a == 1 ? "" : " color " + c;
 
