@@ -41,5 +41,48 @@ public static class Game
     public static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
+    public static PlayerController Runner(int lane) => Find("Role").transform.GetChild(lane - 1).GetComponent<PlayerController>();
+
+    /// <summary>The obstacles in a lane, nearest first, with the gap left before each reaches its runner.</summary>
+    public static (ObstacleMove obstacle, float gap)[] Coming(int lane)
+    {
+        bool sideways = GameGlobal.GetInstance().GameMode > 0;
+        Transform runner = Runner(lane).transform;
+        Transform all = Find("ObstacleObj").transform;
+        return Enumerable.Range(0, all.childCount).Select(i => all.GetChild(i).GetComponent<ObstacleMove>())
+            .Where(o => sideways ? (o.transform.position.x < 0) == (lane == 1) : (o.transform.position.y > 0) == (lane == 1))
+            .Select(o =>
+            {
+                float half = o.GetComponent<SpriteRenderer>().sprite.bounds.size.x / 2;
+                float gap = sideways ? o.transform.position.y - runner.position.y : o.transform.position.x - runner.position.x;
+                return (o, gap - half - 0.4f);
+            })
+            .OrderBy(c => c.Item2).ToArray();
+    }
+
+    /// <summary>Plays for a while as a player would: a runner on the ground jumps when an obstacle is about to reach it, twice for a wide one.</summary>
+    public static void Play(float seconds)
+    {
+        var pressedAt = new float[3];
+        for (float end = Time.unscaledTime + seconds; Time.unscaledTime < end;)
+        {
+            bool pressed = false;
+            for (int lane = 1; lane <= 2 && !pressed && Find("Role").transform.childCount >= 2; lane++)
+            {
+                PlayerController runner = Runner(lane);
+                int jumps = Field<int>(runner, "jumpCount");
+                var next = Coming(lane).Where(c => c.gap > -1.6f).FirstOrDefault();
+                if (next.obstacle == null || runner.GetPlayerState()) continue;
+                bool wide = next.obstacle.GetComponent<SpriteRenderer>().sprite.bounds.size.x > 0.7f;
+                if (jumps == 0 && next.gap > 0 && next.gap < 0.3f || jumps == 1 && wide && Time.time - pressedAt[lane] > 0.15f)
+                {
+                    pressedAt[lane] = Time.time;
+                    pressed = Player.Press("R" + lane);
+                }
+            }
+            if (!pressed) Player.Frame();
+        }
+    }
+
     public static string TempPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 }
