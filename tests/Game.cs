@@ -63,7 +63,6 @@ public static class Game
     /// <summary>Plays for a while as a player would: a runner on the ground jumps when an obstacle is about to reach it, twice for a wide one.</summary>
     public static void Play(float seconds)
     {
-        var pressedAt = new float[3];
         for (float end = Time.unscaledTime + seconds; Time.unscaledTime < end;)
         {
             bool pressed = false;
@@ -74,11 +73,8 @@ public static class Game
                 var next = Coming(lane).Where(c => c.gap > -1.6f).FirstOrDefault();
                 if (next.obstacle == null || runner.GetPlayerState()) continue;
                 bool wide = next.obstacle.GetComponent<SpriteRenderer>().sprite.bounds.size.x > 0.7f;
-                if (jumps == 0 && next.gap > 0 && next.gap < 0.3f || jumps == 1 && wide && Time.time - pressedAt[lane] > 0.15f)
-                {
-                    pressedAt[lane] = Time.time;
+                if (jumps == 0 && next.gap > 0 && next.gap < 0.3f || jumps == 1 && wide && Math.Abs(Field<float>(runner, "dertaV")) < 0.16f)
                     pressed = Player.Press("R" + lane);
-                }
             }
             if (!pressed) Player.Frame();
         }
