@@ -1,5 +1,5 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): initialization, placement readiness and
-// showing a video that plays to its end, with the next one ready at once.
+// showing a video that plays to its end, with the next one ready once it has.
 using System;
 using System.Collections.Generic;
 
@@ -41,8 +41,8 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>
-        /// Plays the placement's video to its end and reports Finished, then the next video is ready;
-        /// a placement with nothing ready reports Failed.
+        /// Plays the placement's video to its end (FullscreenAd) and reports Finished, then the next video
+        /// is ready; a placement with nothing ready reports Failed.
         /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
@@ -53,8 +53,11 @@ namespace UnityEngine.Advertisements
                 return;
             }
             Debug.Log("Unity Ads: video of placement " + placementId + " plays");
-            options?.resultCallback?.Invoke(ShowResult.Finished);
-            readyPlacements.Add(placementId);
+            FullscreenAd.Play("UnityAdsVideo", () =>
+            {
+                options?.resultCallback?.Invoke(ShowResult.Finished);
+                readyPlacements.Add(placementId);
+            });
         }
     }
 }

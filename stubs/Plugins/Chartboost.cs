@@ -76,8 +76,8 @@ namespace ChartboostSDK
         public static bool hasRewardedVideo(CBLocation location) => cachedVideos.Contains(location.ToString());
 
         /// <summary>
-        /// Plays the cached video to its end (complete, then close); it is used up before the events so
-        /// a handler may cache the next one. Without a cached video, reports a failure.
+        /// Plays the cached video to its end (FullscreenAd), then reports complete and close; it is used up
+        /// at once, so a handler may cache the next one. Without a cached video, reports a failure.
         /// </summary>
         public static void showRewardedVideo(CBLocation location)
         {
@@ -88,8 +88,11 @@ namespace ChartboostSDK
                 return;
             }
             Debug.Log("Chartboost: rewarded video plays at " + location);
-            didCompleteRewardedVideo?.Invoke(location, VideoReward);
-            didCloseRewardedVideo?.Invoke(location);
+            FullscreenAd.Play("ChartboostVideo", () =>
+            {
+                didCompleteRewardedVideo?.Invoke(location, VideoReward);
+                didCloseRewardedVideo?.Invoke(location);
+            });
         }
 
         /// <summary>Queues a request unless the ad is already cached or asked for.</summary>

@@ -186,8 +186,8 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Plays the loaded video to its end: opening, started, rewarded, closed. The video is used up
-        /// before the events, so a handler may load the next one.
+        /// Plays the loaded video: opening and started now, rewarded and closed once it has played to its
+        /// end (FullscreenAd). The video is used up at once, so a handler may load the next one.
         /// </summary>
         public void Show()
         {
@@ -200,8 +200,11 @@ namespace GoogleMobileAds.Api
             Debug.LogFormat("Admob rewarded video {0} shows", adUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = RewardType, Amount = RewardAmount });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            FullscreenAd.Play("AdmobVideo", () =>
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = RewardType, Amount = RewardAmount });
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
     }
 
