@@ -606,7 +606,7 @@ public class GameUIController : MonoBehaviour {
     void DisableVideoButton()
     {
         adVideoClickTimes = 0;
-        VideoButton.SetActive(false);
+        VideoButton.transform.parent.gameObject.SetActive(false);
     }
 
     public void GameOverUI()
