@@ -77,7 +77,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
@@ -110,7 +109,6 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : Events.UnityEvent { }
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
-        public bool interactable { get; set; } = true;
         public Image image => GetComponent<Image>();
     }
 }

@@ -110,6 +110,5 @@ namespace UnityEngine
 
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 }

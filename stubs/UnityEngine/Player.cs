@@ -104,7 +104,6 @@ namespace UnityEngine
                     loads.Remove(op);
                     LoadScene(op.sceneName);
                     op.progress = 1;
-                    op.isDone = true;
                 }
             }
         }
@@ -114,10 +113,10 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / Time.FrameTime); i > 0; i--) Frame();
         }
 
-        /// <summary>Clicks the active, interactable Button of that name; false when there is none.</summary>
+        /// <summary>Clicks the active Button of that name; false when there is none.</summary>
         public static bool Click(string name)
         {
-            Button button = Active(name).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            Button button = Active(name).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled);
             button?.onClick.Invoke();
             return button != null;
         }
