@@ -99,9 +99,9 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             // role 0 so it stays bounded.
             if ( x >= (roles.Length - 1) * move.x_step && roleIndex0.x <= 0)
             {
-                // The new x is the pixel position converted back to fixed point.
+                // The new x is the pixel position converted back to fixed point; the aim shifts with it.
+                move.x_aim += (int)(roleIndex0.x * (1 << 16)) - move.x;
                 move.x = (int)(roleIndex0.x * (1 << 16));
-                move.x_aim = 0;
             }
         }else if (x < 0 && x > -Screen.width /2)
         {
@@ -133,8 +133,8 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             Vector3 roleIndex0 = roles[0].transform.localPosition;
             if (x <= -(roles.Length - 1) * move.x_step && roleIndex0.x >= 0)
             {
+                move.x_aim += (int)(roleIndex0.x * (1 << 16)) - move.x;
                 move.x = (int)(roleIndex0.x * (1 << 16));
-                move.x_aim = 0;
             }
         }
     }

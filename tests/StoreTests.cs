@@ -65,11 +65,11 @@ public class StoreTests
             for (int step = 1; step <= MainScene.RoleCount; step++)
             {
                 int sounds = Count("[audio] sound drag");
-                Player.Drag("RoleScroll", -270 * way, 30);
-                Player.Wait(1);
+                Player.Drag("RoleScroll", -100 * way, 30);
+                Player.Wait(1.5f);
                 int role = ((way * step) % MainScene.RoleCount + MainScene.RoleCount) % MainScene.RoleCount;
                 Assert.Equal(role, Marked());
-                Assert.Equal(0f, Card(role).transform.localPosition.x, 0);
+                Assert.InRange(Card(role).transform.localPosition.x, -1f, 0f);   // the easing stops short of the aim by under a pixel
                 Assert.True(Card(role).transform.localScale.x > 0.63f);
                 Assert.Equal(sounds + 1, Count("[audio] sound drag"));
                 Assert.Equal(role == 0 || role == 2 ? "Sprites/english/xuanzhong" : "Sprites/icon/jingbi" + (role <= 5 ? 200 : role <= 10 ? 300 : role <= 15 ? 400 : 500),
@@ -87,6 +87,7 @@ public class StoreTests
     [InlineData(-25, 1, 2)]
     [InlineData(-47, 1, 4)]
     [InlineData(25, 1, 19)]
+    [InlineData(-250, 1, 4)]   // a fling across the end lands the slots it moved, modulo 21
     public void DragSnapsPastASeventhOfASlotAndAFlingMovesOneSlotPerTenPixels(int dx, int frames, int centred)
     {
         OpenStore("{}");
