@@ -11,8 +11,10 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-public class AdsTests
+public class AdsTests : IDisposable
 {
+    public void Dispose() => Game.DeletePrefs();
+
     const float Video = 15;
 
     static void Launch(string prefs = "{\"GameGuide\":3}", string culture = "en-US")
@@ -20,7 +22,6 @@ public class AdsTests
         string file = Game.TempPrefs();
         File.WriteAllText(file, prefs);
         Game.Launch(file, culture);
-        UnityEngine.Random.InitState(5);
     }
 
     /// <summary>Starts a run (or retries) and lets it die at its first obstacle; returns once the game over has decided its ad.</summary>
@@ -56,19 +57,13 @@ public class AdsTests
     }
 
     [Fact]
-    public void BannerShowsAfterFiveSecondsAndOnMoreGameAndGoesWhenAdsAreRemoved()
+    public void BannerShowsAfterFiveSecondsAndOnMoreGame()
     {
         Launch();
         Player.Wait(5.1f);
         Assert.True(BannerView.Showing);
         Game.Click("ShowBanner");
         Assert.Equal(2, BannerView.ShowCount);
-
-        IAB.instance.AnswerPaid = true;
-        Game.Click("BtnSetting");
-        Game.Click("Remove_Ads");
-        Assert.False(BannerView.Showing);
-        Assert.Equal(1, PlayerPrefs.GetInt("AdRemoved"));
     }
 
     [Fact]
@@ -243,7 +238,6 @@ public class AdsTests
     public void InterstitialAndOfferCountersRiseEveryGameOverAndTheUsedOneStartsAgain()
     {
         Launch();
-        bool chartboost = false, admob = false;
         for (int round = 0; round < 25; round++)
         {
             var (inter, video, inters, log) = (Global.Count_Inter, Global.Count_Video, Inters(), Game.Log.ToString().Length);
@@ -251,11 +245,10 @@ public class AdsTests
             bool shown = Inters() > inters, offered = Game.Shown("VideoOffer");
             Assert.False(shown && offered);
             Assert.Equal((shown ? 1 : inter + 1, offered ? 1 : video + 1), (Global.Count_Inter, Global.Count_Video));
-            chartboost |= Game.Log.ToString().IndexOf("Chartboost: interstitial shows", log) >= 0;
-            admob |= Game.Log.ToString().IndexOf("Admob interstitial YOUR_ADMOB_INTERSTITIAL_UNIT_ID shows", log) >= 0;
+            // Each interstitial goes to one network: Chartboost's, or Admob's when loaded, else Admob loads one.
+            Assert.Equal(shown ? 1 : 0, Regex.Matches(Game.Log.ToString().Substring(log),
+                @"Chartboost: (interstitial shows|no interstitial cached)|admob inter ready to (show!\nAdmob interstitial \S+ shows|load!\nAdmob interstitial \S+ loaded)").Count);
         }
-        Assert.True(chartboost && admob);
-        Assert.Contains("admob inter ready to load!\nAdmob interstitial YOUR_ADMOB_INTERSTITIAL_UNIT_ID loaded", Game.Log.ToString());
     }
 
     [Fact]

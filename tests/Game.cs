@@ -26,6 +26,7 @@ public static class Game
         Console.SetOut(Log);
         Player.AddScene(MainScene.Name, MainScene.Build);
         Player.Launch(prefs);
+        UnityEngine.Random.InitState(5);   // what a run draws depends on neither the clock nor the order of the tests
         Player.LoadScene(MainScene.Name);
         Player.Frame();
     }
@@ -80,5 +81,18 @@ public static class Game
         }
     }
 
-    public static string TempPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    static readonly System.Collections.Generic.List<string> prefsFiles = new();
+
+    public static string TempPrefs()
+    {
+        prefsFiles.Add(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"));
+        return prefsFiles[^1];
+    }
+
+    /// <summary>Deletes the prefs files of the test that is done.</summary>
+    public static void DeletePrefs()
+    {
+        prefsFiles.ForEach(File.Delete);
+        prefsFiles.Clear();
+    }
 }

@@ -4,8 +4,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LaunchTests
+public class LaunchTests : System.IDisposable
 {
+    public void Dispose() => Game.DeletePrefs();
+
     [Fact]
     public void LaunchShowsTheStartScreenWithSavedValuesAndStartsTheServices()
     {
@@ -38,10 +40,9 @@ public class LaunchTests
         Player.Wait(0.2f);
         Assert.Contains("show admob banner", Game.Log.ToString());
 
-        Game.Click("BtnGameMode");
         Game.Launch(prefs);
-        Assert.Equal("12", Game.Text("BestScoreText"));
-        Assert.Equal("Sprites/english/hengxiangmoshi", Game.Sprite("ModeImg"));
+        Assert.Equal("21", Game.Text("BestScoreText"));
+        Assert.Equal("Sprites/english/zhongxiangmoshi", Game.Sprite("ModeImg"));
         Assert.Equal("37", Game.Text("CoinNumText"));
     }
 

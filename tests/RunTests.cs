@@ -6,8 +6,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RunTests
+public class RunTests : IDisposable
 {
+    public void Dispose() => Game.DeletePrefs();
+
     /// <summary>A launch with these saved values, as a returning player's.</summary>
     static void LaunchWith(string savedJson)
     {
@@ -176,13 +178,12 @@ public class RunTests
     {
         Game.Launch();
         StartRun();
-        var coinsAt = new Dictionary<int, int>();
-        while (Score < 11)
+        for (int i = 0; Score < 11; i++)
         {
+            Assert.True(i < 5000, "the bot could not reach 11");
             Game.Play(0.05f);
-            coinsAt[Score] = PlayerPrefs.GetInt("CoinNum");
+            Assert.Equal(Score / 5, PlayerPrefs.GetInt("CoinNum"));
         }
-        Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 1, 1, 1, 2, 2 }, Enumerable.Range(1, 11).Select(s => coinsAt[s]));
         Player.Wait(0.5f);
         Assert.Equal("2", Game.Text("CoinNumText"));
         Assert.Equal(2, Game.Find("GoldParticle").GetComponent<ParticleSystem>().playCount);
