@@ -46,7 +46,6 @@ public static class MainScene
         obstacleController.ObstaclObj = obstacles;
         obstacleController.X = 50;
         obstacleController.Y = 30;
-        obstacleController.Z = 20;
         obstacleController.N = 2;
 
         Transform canvas = Ui("Canvas", null).transform;
@@ -138,7 +137,6 @@ public static class MainScene
         Btn("BtnGameOverToMain", over.transform, ui.BtnGameOverToMain, 0, -250);
         GameObject offer = Ui("VideoOffer", over.transform, 0, -400, active: false);
         ui.VideoButton = Btn("BtnGameOverVideo", offer.transform, ui.BtnGameOverVideo);
-        ui.coinSpawnLocation = ui.VideoButton.transform;
         ui.coinPrefabs = Coin();
 
         GameObject comment = Ui("CommentPanel", canvas, active: false);

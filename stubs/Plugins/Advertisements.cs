@@ -42,16 +42,11 @@ namespace UnityEngine.Advertisements
 
         /// <summary>
         /// Plays the placement's video to its end (FullscreenAd) and reports Finished, then the next video
-        /// is ready; a placement with nothing ready reports Failed.
+        /// is ready.
         /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
-            if (!readyPlacements.Remove(placementId))
-            {
-                Debug.Log("Unity Ads: placement " + placementId + " is not ready");
-                options?.resultCallback?.Invoke(ShowResult.Failed);
-                return;
-            }
+            readyPlacements.Remove(placementId);
             Debug.Log("Unity Ads: video of placement " + placementId + " plays");
             FullscreenAd.Play("UnityAdsVideo", () =>
             {

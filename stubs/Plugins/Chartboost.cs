@@ -21,13 +21,12 @@ namespace ChartboostSDK
         public override string ToString() => name;
     }
 
-    /// <summary>Why an ad could not be loaded or shown.</summary>
+    /// <summary>Why an ad could not be loaded or shown; every request fills here, so no reason is ever given.</summary>
     public enum CBImpressionError
     {
-        Internal, NoAdFound,
     }
 
-// No user taps through or dismisses an ad here, so these events are only subscribed to.
+// No user taps through or dismisses an ad here and every request fills, so these events are only subscribed to.
 #pragma warning disable CS0067
 
     public class Chartboost : MonoBehaviour
@@ -77,16 +76,11 @@ namespace ChartboostSDK
 
         /// <summary>
         /// Plays the cached video to its end (FullscreenAd), then reports complete and close; it is used up
-        /// at once, so a handler may cache the next one. Without a cached video, reports a failure.
+        /// at once, so a handler may cache the next one.
         /// </summary>
         public static void showRewardedVideo(CBLocation location)
         {
-            if (!cachedVideos.Remove(location.ToString()))
-            {
-                Debug.Log("Chartboost: no rewarded video cached at " + location);
-                didFailToLoadRewardedVideo?.Invoke(location, CBImpressionError.NoAdFound);
-                return;
-            }
+            cachedVideos.Remove(location.ToString());
             Debug.Log("Chartboost: rewarded video plays at " + location);
             FullscreenAd.Play("ChartboostVideo", () =>
             {

@@ -134,14 +134,9 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        /// <summary>Shows the loaded ad, which is then used up; without one nothing shows.</summary>
+        /// <summary>Shows the loaded ad, which is then used up.</summary>
         public void Show()
         {
-            if (!loaded)
-            {
-                Debug.LogFormat("Admob interstitial {0} is not loaded, nothing shows", adUnitId);
-                return;
-            }
             loaded = false;
             Debug.LogFormat("Admob interstitial {0} shows", adUnitId);
         }
@@ -191,11 +186,6 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public void Show()
         {
-            if (!loaded)
-            {
-                Debug.Log("Admob rewarded video is not loaded, nothing shows");
-                return;
-            }
             loaded = false;
             Debug.LogFormat("Admob rewarded video {0} shows", adUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);

@@ -22,7 +22,7 @@ namespace GooglePlayGames
         /// <summary>When true, the plug-in's debug lines (OurUtils.Logger.d) are printed.</summary>
         public static bool DebugLogEnabled { get; set; }
 
-        /// <summary>The platform made by the first Activate; null before it.</summary>
+        /// <summary>The platform made by Activate; null before it.</summary>
         public static PlayGamesPlatform Instance { get; private set; }
 
         /// <summary>The client every call goes to (a NativeClient on the device, a DummyClient in the editor).</summary>
@@ -30,27 +30,18 @@ namespace GooglePlayGames
 
         public ILocalUser localUser => user;
 
-        /// <summary>Makes the platform once, with the default configuration, and makes it Unity's Social.Active.</summary>
+        /// <summary>Makes the platform, with the default configuration, and makes it Unity's Social.Active.</summary>
         public static PlayGamesPlatform Activate()
         {
-            if (Instance == null)
-            {
-                GooglePlayGames.OurUtils.Logger.d("Activating PlayGamesPlatform.");
-                var config = PlayGamesClientConfiguration.DefaultConfiguration;
-                Instance = new PlayGamesPlatform(PlayGamesClientFactory.GetPlatformPlayGamesClient(config));
-            }
+            GooglePlayGames.OurUtils.Logger.d("Activating PlayGamesPlatform.");
+            var config = PlayGamesClientConfiguration.DefaultConfiguration;
+            Instance = new PlayGamesPlatform(PlayGamesClientFactory.GetPlatformPlayGamesClient(config));
             Social.Active = Instance;
             return Instance;
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (!Client.IsAuthenticated())
-            {
-                GooglePlayGames.OurUtils.Logger.d("ReportScore can only be called after authentication.");
-                callback?.Invoke(false);
-                return;
-            }
             GooglePlayGames.OurUtils.Logger.d("ReportScore: score=" + score + ", board=" + board);
             Client.SubmitScore(board, score, callback);
         }
@@ -145,29 +136,16 @@ namespace GooglePlayGames.Native
 
         public void Authenticate(Action<bool> callback)
         {
-            if (playerName == null)
-            {
-                playerName = androidClient.PlayerName;
-                Logger.d("Signed in as " + playerName + " (id " + androidClient.PlayerId + ").");
-            }
-            else
-            {
-                Logger.d("Already signed in as " + playerName + ".");
-            }
+            playerName = androidClient.PlayerName;
+            Logger.d("Signed in as " + playerName + " (id " + androidClient.PlayerId + ").");
             callback?.Invoke(true);
         }
 
         public bool IsAuthenticated() => playerName != null;
 
-        /// <summary>Keeps the score when it beats the board's best; any score from a signed-in player is accepted.</summary>
+        /// <summary>Keeps the score when it beats the board's best; every score is accepted.</summary>
         public void SubmitScore(string leaderboardId, long score, Action<bool> callback)
         {
-            if (!IsAuthenticated())
-            {
-                Logger.d("SubmitScore to " + leaderboardId + " failed: not signed in.");
-                callback?.Invoke(false);
-                return;
-            }
             if (!bestScores.TryGetValue(leaderboardId, out long best) || score > best)
             {
                 bestScores[leaderboardId] = score;
@@ -187,13 +165,7 @@ namespace GooglePlayGames.Native
         /// <summary>Prints each leaderboard with its best score.</summary>
         public void ShowLeaderboardUI()
         {
-            if (!IsAuthenticated())
-            {
-                Debug.Log("Play Games: cannot show the leaderboards before sign-in.");
-                return;
-            }
             Debug.Log("Play Games leaderboards of " + playerName + ":");
-            if (bestScores.Count == 0) Debug.Log("  (no scores yet)");
             foreach (KeyValuePair<string, long> board in bestScores)
                 Debug.Log("  " + board.Key + ": " + board.Value);
         }
@@ -205,16 +177,8 @@ namespace GooglePlayGames.Android
     /// <summary>The Android side the NativeClient runs over: the player signed in on the device.</summary>
     public class AndroidClient
     {
-        public AndroidClient() : this("local-player", "Player") { }
-
-        public AndroidClient(string playerId, string playerName)
-        {
-            PlayerId = playerId;
-            PlayerName = playerName;
-        }
-
-        public string PlayerId { get; }
-        public string PlayerName { get; }
+        public string PlayerId { get; } = "local-player";
+        public string PlayerName { get; } = "Player";
     }
 }
 

@@ -8,7 +8,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear,
         easeInSine,
         easeOutSine,
         easeOutBack,
@@ -64,7 +63,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases the target's world position to "position", or only the axes given as "x", "y", "z", over
+    /// Eases the target's world position to "position", or only its height to "y", over
     /// "time" seconds, then sends "oncomplete" to "oncompletetarget".
     /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
@@ -77,20 +76,10 @@ public class iTween : MonoBehaviour
             tween.end = position;
             tween.moveX = tween.moveY = tween.moveZ = true;
         }
-        if (a.ContainsKey("x"))
-        {
-            tween.end.x = Convert.ToSingle(a["x"]);
-            tween.moveX = true;
-        }
         if (a.ContainsKey("y"))
         {
             tween.end.y = Convert.ToSingle(a["y"]);
             tween.moveY = true;
-        }
-        if (a.ContainsKey("z"))
-        {
-            tween.end.z = Convert.ToSingle(a["z"]);
-            tween.moveZ = true;
         }
     }
 
@@ -164,8 +153,7 @@ public class iTween : MonoBehaviour
             case EaseType.easeOutSine: return (float)Math.Sin(t * Math.PI / 2);
             case EaseType.easeOutBack: return 1 + (back + 1) * (float)Math.Pow(t - 1, 3) + back * (float)Math.Pow(t - 1, 2);
             case EaseType.easeInOutQuart: return t < 0.5f ? 8 * t * t * t * t : 1 - (float)Math.Pow(2 - 2 * t, 4) / 2;
-            case EaseType.easeOutExpo: return 1 - (float)Math.Pow(2, -10 * t);
-            default: return t;
+            default: return 1 - (float)Math.Pow(2, -10 * t);   // easeOutExpo
         }
     }
 }

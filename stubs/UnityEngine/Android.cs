@@ -49,7 +49,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> classes = new Dictionary<string, Type>
         {
             ["java/util/Locale"] = typeof(Device.Locale),
-            ["java.util.Locale"] = typeof(Device.Locale),
             ["com.unity3d.player.UnityPlayer"] = typeof(Device.UnityPlayer),
             ["com.ari.tool.UnityAndroidTool"] = typeof(Device.UnityAndroidTool),
         };

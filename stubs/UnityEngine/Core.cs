@@ -18,15 +18,13 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
     }
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        None = 0, A = 97,
     }
 
     public static class Input
@@ -80,12 +78,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             if (file == null) return;
@@ -131,19 +123,10 @@ namespace UnityEngine
                 : null;
             if (file == null) return null;
             Object asset = images.Contains(Path.GetExtension(file).ToLowerInvariant())
-                ? new Sprite(path, ImageSize(file) * 0.01f)
+                ? new Sprite(path, new Vector2(0.01f, 0.01f))
                 : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             loaded[path] = asset;
             return type.IsInstanceOfType(asset) ? asset : null;
-        }
-
-        /// <summary>Pixel size from a PNG header (other images count as one pixel).</summary>
-        static Vector2 ImageSize(string file)
-        {
-            byte[] head = File.ReadAllBytes(file);
-            if (head.Length < 24 || head[1] != 'P' || head[2] != 'N' || head[3] != 'G') return new Vector2(1, 1);
-            int Int(int at) => head[at] << 24 | head[at + 1] << 16 | head[at + 2] << 8 | head[at + 3];
-            return new Vector2(Int(16), Int(20));
         }
     }
 

@@ -70,8 +70,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -144,8 +142,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         /// <summary>Copies this component's fields onto a fresh one of the same type (the engine's part of Instantiate).</summary>
@@ -161,21 +157,9 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabledValue = true;
+        public bool enabled { get; set; } = true;
 
-        public bool enabled
-        {
-            get => enabledValue;
-            set
-            {
-                if (enabledValue == value) return;
-                enabledValue = value;
-                if (this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
-                    World.Invoke(mb, value ? "OnEnable" : "OnDisable", null);
-            }
-        }
-
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

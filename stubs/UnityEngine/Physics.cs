@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics, plain: dynamic bodies fall under gravity x gravityScale, boxes that
+// Stand-in for Unity's 2D physics, plain: bodies fall under gravity x gravityScale, boxes that
 // start to touch get OnCollisionEnter2D on both objects, and a falling body stops on what it lands on.
 using System;
 using System.Collections.Generic;
@@ -14,14 +14,13 @@ namespace UnityEngine
 
         internal static void Reset() => touching = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>One fixed step: move the dynamic bodies, then find the contacts, send the new ones and rest bodies on what they fall onto.</summary>
+        /// <summary>One fixed step: move the bodies, then find the contacts, send the new ones and rest bodies on what they fall onto.</summary>
         internal static void Step(float dt)
         {
             List<BoxCollider2D> boxes = World.Objects.Where(g => g.activeInHierarchy && !g.destroying)
                 .SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
             foreach (Rigidbody2D body in World.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
             {
-                if (body.isKinematic) continue;
                 body.velocity += gravity * (body.gravityScale * dt);
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
@@ -31,7 +30,7 @@ namespace UnityEngine
                 {
                     BoxCollider2D a = boxes[i], b = boxes[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    bool aDynamic = ra != null && !ra.isKinematic, bDynamic = rb != null && !rb.isKinematic;
+                    bool aDynamic = ra != null, bDynamic = rb != null;
                     if (!aDynamic && !bDynamic || !Touch(a, b)) continue;
                     now.Add((a, b));
                     if (aDynamic) Rest(ra, a, b);
@@ -70,19 +69,10 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
     public class Rigidbody2D : Component
     {
         public float gravityScale { get; set; } = 1;
         public Vector2 velocity { get; set; }
-        public RigidbodyType2D bodyType { get; set; }
-
-        public bool isKinematic
-        {
-            get => bodyType != RigidbodyType2D.Dynamic;
-            set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-        }
     }
 
     public class Collider2D : Behaviour

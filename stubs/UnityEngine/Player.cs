@@ -29,7 +29,6 @@ namespace UnityEngine
             Time.timeScale = 1;
             Input.pending = Input.current = KeyCode.None;
             Physics2D.gravity = new Vector2(0, -9.81f);
-            Social.Active = new SocialPlatforms.Local();
             PlayerPrefs.Open(prefsPath);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Social API and UnityEngine.SocialPlatforms: Social hands each call to the active
-// platform; until a plug-in activates one, a local platform that keeps nothing answers.
+// platform, which a plug-in sets.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -16,16 +16,6 @@ namespace UnityEngine.SocialPlatforms
         void ReportScore(long score, string board, Action<bool> callback);
         void ShowLeaderboardUI();
     }
-
-    /// <summary>The platform before any is activated: no one signs in and no score is kept.</summary>
-    public class Local : ISocialPlatform, ILocalUser
-    {
-        public ILocalUser localUser => this;
-        public bool authenticated => false;
-        public void Authenticate(Action<bool> callback) => callback(false);
-        public void ReportScore(long score, string board, Action<bool> callback) => callback(false);
-        public void ShowLeaderboardUI() { }
-    }
 }
 
 namespace UnityEngine
@@ -34,7 +24,7 @@ namespace UnityEngine
 
     public static class Social
     {
-        public static ISocialPlatform Active { get; set; } = new Local();
+        public static ISocialPlatform Active { get; set; }
         public static ILocalUser localUser => Active.localUser;
         public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
         public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
