@@ -32,8 +32,8 @@ public class iTween : MonoBehaviour
     string onUpdate;
     GameObject onUpdateTarget;
 
-    // MoveTo: the axes it moves; the start is read at the first step
-    bool moveX, moveY, moveZ;
+    // MoveTo: a move without "position" changes the height alone; the start is read at the first step
+    bool heightOnly;
     bool begun;
     Vector3 start, end;
 
@@ -71,16 +71,9 @@ public class iTween : MonoBehaviour
         Hashtable a = IgnoringCase(args);
         iTween tween = Add(target, a, EaseType.easeOutExpo);
         tween.move = true;
-        if (a["position"] is Vector3 position)
-        {
-            tween.end = position;
-            tween.moveX = tween.moveY = tween.moveZ = true;
-        }
-        if (a.ContainsKey("y"))
-        {
-            tween.end.y = Convert.ToSingle(a["y"]);
-            tween.moveY = true;
-        }
+        if (a["position"] is Vector3 position) tween.end = position;
+        else tween.heightOnly = true;
+        if (a.ContainsKey("y")) tween.end.y = Convert.ToSingle(a["y"]);
     }
 
     /// <summary>Draws a path in the editor's scene view; nothing is drawn here.</summary>
@@ -129,11 +122,8 @@ public class iTween : MonoBehaviour
             begun = true;
             start = transform.position;
         }
-        Vector3 p = transform.position;
-        if (moveX) p.x = done ? end.x : start.x + (end.x - start.x) * k;
-        if (moveY) p.y = done ? end.y : start.y + (end.y - start.y) * k;
-        if (moveZ) p.z = done ? end.z : start.z + (end.z - start.z) * k;
-        transform.position = p;
+        Vector3 p = done ? end : start + (end - start) * k;
+        transform.position = heightOnly ? new Vector3(transform.position.x, p.y, transform.position.z) : p;
     }
 
     void Send(GameObject target, string method, float value)
