@@ -41,16 +41,16 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>
-        /// Plays the placement's video to its end (FullscreenAd) and reports Finished, then the next video
-        /// is ready.
+        /// Plays the placement's video (FullscreenAd) and reports Finished, or Skipped when the user closes
+        /// it sooner, then the next video is ready.
         /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
             readyPlacements.Remove(placementId);
             Debug.Log("Unity Ads: video of placement " + placementId + " plays");
-            FullscreenAd.Play("UnityAdsVideo", () =>
+            FullscreenAd.Play("UnityAdsVideo", finished =>
             {
-                options?.resultCallback?.Invoke(ShowResult.Finished);
+                options?.resultCallback?.Invoke(finished ? ShowResult.Finished : ShowResult.Skipped);
                 readyPlacements.Add(placementId);
             });
         }

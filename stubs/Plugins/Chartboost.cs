@@ -75,16 +75,16 @@ namespace ChartboostSDK
         public static bool hasRewardedVideo(CBLocation location) => cachedVideos.Contains(location.ToString());
 
         /// <summary>
-        /// Plays the cached video to its end (FullscreenAd), then reports complete and close; it is used up
+        /// Plays the cached video (FullscreenAd), then reports complete, unless the user closed it sooner, and close; it is used up
         /// at once, so a handler may cache the next one.
         /// </summary>
         public static void showRewardedVideo(CBLocation location)
         {
             cachedVideos.Remove(location.ToString());
             Debug.Log("Chartboost: rewarded video plays at " + location);
-            FullscreenAd.Play("ChartboostVideo", () =>
+            FullscreenAd.Play("ChartboostVideo", finished =>
             {
-                didCompleteRewardedVideo?.Invoke(location, VideoReward);
+                if (finished) didCompleteRewardedVideo?.Invoke(location, VideoReward);
                 didCloseRewardedVideo?.Invoke(location);
             });
         }

@@ -181,8 +181,8 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Plays the loaded video: opening and started now, rewarded and closed once it has played to its
-        /// end (FullscreenAd). The video is used up at once, so a handler may load the next one.
+        /// Plays the loaded video: opening and started now, rewarded once it has played to its end
+        /// (FullscreenAd), and closed then or when the user closes it sooner. The video is used up at once, so a handler may load the next one.
         /// </summary>
         public void Show()
         {
@@ -190,9 +190,9 @@ namespace GoogleMobileAds.Api
             Debug.LogFormat("Admob rewarded video {0} shows", adUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            FullscreenAd.Play("AdmobVideo", () =>
+            FullscreenAd.Play("AdmobVideo", finished =>
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = RewardType, Amount = RewardAmount });
+                if (finished) OnAdRewarded?.Invoke(this, new Reward { Type = RewardType, Amount = RewardAmount });
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
