@@ -92,14 +92,16 @@ public class ChartboostSetup : MonoBehaviour
     }
     /// <summary>
     /// The next video is cached right after close. The player's reward is granted here on close,
-    /// through ShowADs.RewardedVideoCallback.
+    /// through ShowADs.RewardedVideoCallback, only when the video completed.
     /// </summary>
     private void didCloseRewardedVideo(CBLocation location)
     {
         Debug.Log("chartboost:didCloseRewardedVideo: " + location);
 
         Chartboost.cacheRewardedVideo(CBLocation.HomeScreen);
-        ShowADs.instance.RewardedVideoCallback();
+        if (chartComplete)
+            ShowADs.instance.RewardedVideoCallback();
+        chartComplete = false;
     }
     private void didClickRewardedVideo(CBLocation location)
     {

@@ -1068,6 +1068,8 @@ public class GameUIController : MonoBehaviour {
 
             VideoAdWait();
             ShowADs.instance.ShowADVideo();
+            // Cleared so a revive video left unfinished does not turn this reward into a revive.
+            isResurrection = false;
             GameGlobal.GetInstance().Count_Video = 0;
         }
         else

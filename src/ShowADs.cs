@@ -74,7 +74,8 @@ public class ShowADs : MonoBehaviour
 
     /// <summary>
     /// Static so handlers are attached to the shared RewardBasedVideoAd instance once, across all
-    /// requests and ShowADs instances.
+    /// requests and ShowADs instances. They stay on the first ShowADs, so they act on the current
+    /// instance.
     /// </summary>
     private static bool rewardBasedEventHandlersSet;
 
@@ -322,7 +323,7 @@ public class ShowADs : MonoBehaviour
         double amount = args.Amount;
         Debug.Log(
             "User rewarded with: " + amount.ToString() + " " + type);
-        AdmobVideoComplete = true;
+        instance.AdmobVideoComplete = true;
     }
 
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
@@ -353,9 +354,9 @@ public class ShowADs : MonoBehaviour
     {
         Debug.Log("--HandleRewardBasedVideoClosed");
 
-        if (AdmobVideoComplete)
+        if (instance.AdmobVideoComplete)
         {
-            RewardedVideoCallback();
+            instance.RewardedVideoCallback();
         }
     }
 

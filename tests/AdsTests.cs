@@ -56,6 +56,15 @@ public class AdsTests : IDisposable
         Assert.True(done());
     }
 
+    /// <summary>A run played until its heart bar is full and then lost, so the revive window opens.</summary>
+    static void ReviveWindow()
+    {
+        Launch("{\"GameGuide\":3,\"CoinNum\":5}");
+        Game.Click("BtnStartGame");
+        PlayUntil(() => Game.Shown("Heart"));
+        for (int i = 0; i < 900 && !Game.Shown("Resurrection"); i++) Player.Frame();
+    }
+
     [Fact]
     public void BannerShowsAfterFiveSecondsAndOnMoreGame()
     {
@@ -105,10 +114,7 @@ public class AdsTests : IDisposable
     [Fact]
     public void ReviveWindowVideoRevivesTheRun()
     {
-        Launch("{\"GameGuide\":3,\"CoinNum\":5}");
-        Game.Click("BtnStartGame");
-        PlayUntil(() => Game.Shown("Heart"));
-        for (int i = 0; i < 900 && !Game.Shown("Resurrection"); i++) Player.Frame();
+        ReviveWindow();
         int score = Score(), coins = PlayerPrefs.GetInt("CoinNum");
         Game.Click("BtnShowVideoADs");
         Assert.True(Game.Shown("Loading"));
@@ -122,6 +128,42 @@ public class AdsTests : IDisposable
         Assert.Equal(coins, PlayerPrefs.GetInt("CoinNum"));
         Game.Play(8);
         Assert.True(Score() > score);
+    }
+
+    [Fact]
+    public void AVideoClosedBeforeItsEndPaysNothingAndTheNextOfferStillPaysCoins()
+    {
+        ReviveWindow();
+        int coins = PlayerPrefs.GetInt("CoinNum");
+        Game.Click("BtnShowVideoADs");
+        Game.Click("CloseAd");
+        Player.Wait(5.1f);
+        Assert.True(Game.Shown("Resurrection"));
+        Game.Click("ResurrectionWinClose");
+        Player.Wait(0.35f);
+
+        GameOverWith(inter: false);
+        Game.Click("BtnGameOverVideo");
+        Player.Wait(Video + 0.1f);
+        Assert.Equal(coins + 15, PlayerPrefs.GetInt("CoinNum"));
+        Assert.True(Game.Shown("GameOver"));
+        Player.Wait(2);
+
+        // Whichever network plays it, a video closed before its end pays nothing.
+        var networks = new System.Collections.Generic.HashSet<string>();
+        for (int round = 0; round < 30 && networks.Count < 3; round++)
+        {
+            Global.Count_Video = 5;
+            GameOver();
+            if (Global.Count_Video != 1) continue;
+            int log = Game.Log.ToString().Length;
+            Game.Click("BtnGameOverVideo");
+            Game.Click("CloseAd");
+            Player.Wait(5.1f);
+            networks.Add(Regex.Match(Game.Log.ToString().Substring(log), @"--video gen ad type = (\d)").Groups[1].Value);
+            Assert.Equal(coins + 15, PlayerPrefs.GetInt("CoinNum"));
+        }
+        Assert.Equal(3, networks.Count);
     }
 
     [Fact]
@@ -200,6 +242,19 @@ public class AdsTests : IDisposable
         Assert.False(cover);
         Assert.True(Game.Shown("BtnStartGame"));
         Assert.False(Game.Shown("Loading"));
+
+        // The new scene's videos pay there, whichever network plays them.
+        for (int round = 0; round < 30 && !Game.Log.ToString().Contains("--video gen ad type = 3"); round++)
+        {
+            GameOverWith(inter: false);
+            int coins = PlayerPrefs.GetInt("CoinNum");
+            Game.Click("BtnGameOverVideo");
+            Player.Wait(Video + 0.1f);
+            Assert.Equal(coins + 15, PlayerPrefs.GetInt("CoinNum"));
+            Assert.Equal(15, Game.Find("BtnGameOverVideo").transform.childCount);
+            Player.Wait(2);
+        }
+        Assert.Contains("--video gen ad type = 3", Game.Log.ToString());
     }
 
     [Fact]
