@@ -196,7 +196,7 @@ public class AdsManager {
 
         for (int i = 0; i < ad_num; ++i)
         {
-            if (rand_value <= ready_val[i])
+            if (rand_value < ready_val[i])
             {
                 Debug.LogFormat("banner gen ad type = {0}", (AdBannerType)i);
                 return (AdBannerType)i;
@@ -256,7 +256,7 @@ public class AdsManager {
 
         for (int i = 0; i < ready_count; ++i)
         {
-            if (rand_value <= ready_val[i] && ready_index[i] < ad_num)
+            if (rand_value < ready_val[i] && ready_index[i] < ad_num)
             {
 
                 Debug.LogFormat("inter gen ad type = {0}", (AdInterType)ready_index[i]);
@@ -312,7 +312,7 @@ public class AdsManager {
 
         for (int i = 0; i < ready_count; ++i)
         {
-            if (rand_value <= ready_val[i] && ready_index[i] < ad_num)
+            if (rand_value < ready_val[i] && ready_index[i] < ad_num)
             {
 
                 Debug.LogFormat("inter gen ad type = {0}", (AdInterType)ready_index[i]);

@@ -88,6 +88,13 @@ public class ChangeGameBg : MonoBehaviour {
         }
 
 
+        // A fade still running ends here: its copies go before the new ones are made.
+        if (ChangeBg)
+        {
+            GameObject.Destroy(TargetBg1);
+            GameObject.Destroy(TargetBg2);
+        }
+
         // Cloned as a child so it starts at the original's transform, then reparented to mode so
         // destroying it later leaves Bg1 untouched.
         TargetBg1 = Instantiate(Bg1, Bg1.transform);
@@ -105,8 +112,7 @@ public class ChangeGameBg : MonoBehaviour {
         TargetBg2.transform.position = Bg2.transform.position;
         TargetBg2.transform.localScale = Bg2.transform.localScale;
 
-        // Calling again mid-fade restarts the count and replaces the copy references, leaving the
-        // earlier copies undestroyed.
+        // Calling again mid-fade restarts the count with the new copies.
         ChangeCount = 0;
         ChangeBg = true;
     }

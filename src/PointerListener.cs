@@ -54,9 +54,7 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         {
             if (Role.GetChild(1).GetComponent<PlayerController>().GetPlayerState()==true) return;
             Role.GetChild(1).GetComponent<PlayerController>().BtnJump();
-            // The check only ensures more than two children, yet child 3 is read, so a Role with
-            // exactly three children fails here.
-            if (Role.childCount > 2) Role.GetChild(3).gameObject.SetActive(false);
+            if (Role.childCount > 3) Role.GetChild(3).gameObject.SetActive(false);
         }
     }
 }

@@ -250,7 +250,7 @@ public class ShowADs : MonoBehaviour
 
         for (int i = 0; i < ready_count; ++i)
         {
-            if (rand_value <= ready_val[i] && ready_index[i] < ad_num)
+            if (rand_value < ready_val[i] && ready_index[i] < ad_num)
             {
 
                 Debug.LogFormat("--video gen ad type = {0}", ready_index[i]);
