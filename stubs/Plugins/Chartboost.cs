@@ -75,8 +75,8 @@ namespace ChartboostSDK
         public static bool hasRewardedVideo(CBLocation location) => cachedVideos.Contains(location.ToString());
 
         /// <summary>
-        /// Plays the cached video (FullscreenAd), then reports complete, unless the user closed it sooner, and close; it is used up
-        /// at once, so a handler may cache the next one.
+        /// Plays the cached video (FullscreenAd), then reports complete, unless the user closed it sooner,
+        /// and close; it is used up at once, so a handler may cache the next one.
         /// </summary>
         public static void showRewardedVideo(CBLocation location)
         {

@@ -182,7 +182,8 @@ namespace GoogleMobileAds.Api
 
         /// <summary>
         /// Plays the loaded video: opening and started now, rewarded once it has played to its end
-        /// (FullscreenAd), and closed then or when the user closes it sooner. The video is used up at once, so a handler may load the next one.
+        /// (FullscreenAd), and closed then or when the user closes it sooner. The video is used up at once,
+        /// so a handler may load the next one.
         /// </summary>
         public void Show()
         {
