@@ -179,8 +179,8 @@ public class GameUIController : MonoBehaviour {
         }
 
         // The banner is delayed by 5 seconds after start.
-        Timer t1 = Timer.createTimer("DelayBanner");
-        t1.startTiming(5, DelayBanner, null, true, false, true);
+        Timer bannerTimer = Timer.createTimer("DelayBanner");
+        bannerTimer.startTiming(5, DelayBanner, null, true, false, true);
 
     }
 
@@ -239,14 +239,14 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     public void SetBackgroundColor()
     {
-        int ti = Random.Range(0, 7);
-        float[] CI = { GameGlobal.GetInstance().background_RGB[ti, 0], GameGlobal.GetInstance().background_RGB[ti, 1], GameGlobal.GetInstance().background_RGB[ti, 2] };
-        float[] CJ = { GameGlobal.GetInstance().bgTiao_RGB[ti, 0], GameGlobal.GetInstance().bgTiao_RGB[ti, 1], GameGlobal.GetInstance().bgTiao_RGB[ti, 2] };
+        int colorRow = Random.Range(0, 7);
+        float[] bgColor = { GameGlobal.GetInstance().background_RGB[colorRow, 0], GameGlobal.GetInstance().background_RGB[colorRow, 1], GameGlobal.GetInstance().background_RGB[colorRow, 2] };
+        float[] bgTiaoColor = { GameGlobal.GetInstance().bgTiao_RGB[colorRow, 0], GameGlobal.GetInstance().bgTiao_RGB[colorRow, 1], GameGlobal.GetInstance().bgTiao_RGB[colorRow, 2] };
 
-        bgL.color = new Color(CI[0] / 255.0f, CI[1] / 255.0f, CI[2] / 255.0f);
-        bgR.color = new Color(CI[0] / 255.0f, CI[1] / 255.0f, CI[2] / 255.0f);
-        bgLTiao.color = new Color(CJ[0] / 255.0f, CJ[1] / 255.0f, CJ[2] / 255.0f);
-        bgRTiao.color = new Color(CJ[0] / 255.0f, CJ[1] / 255.0f, CJ[2] / 255.0f);
+        bgL.color = new Color(bgColor[0] / 255.0f, bgColor[1] / 255.0f, bgColor[2] / 255.0f);
+        bgR.color = new Color(bgColor[0] / 255.0f, bgColor[1] / 255.0f, bgColor[2] / 255.0f);
+        bgLTiao.color = new Color(bgTiaoColor[0] / 255.0f, bgTiaoColor[1] / 255.0f, bgTiaoColor[2] / 255.0f);
+        bgRTiao.color = new Color(bgTiaoColor[0] / 255.0f, bgTiaoColor[1] / 255.0f, bgTiaoColor[2] / 255.0f);
     }
 
 
@@ -446,11 +446,11 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     private void GameSetRole(float time)
     {
-        Timer t12 = Timer.createTimer("IntoScene");
-        t12.startTiming(time, RoleIntoScene, null, true, false, true);
+        Timer intoSceneTimer = Timer.createTimer("IntoScene");
+        intoSceneTimer.startTiming(time, RoleIntoScene, null, true, false, true);
 
-        Timer t13 = Timer.createTimer("SetGameGuide");
-        t13.startTiming(time + 2.0f, SetGameGuide, null, true, false, true);
+        Timer guideTimer = Timer.createTimer("SetGameGuide");
+        guideTimer.startTiming(time + 2.0f, SetGameGuide, null, true, false, true);
     }
 
     /// <summary>
@@ -547,23 +547,23 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     private void SelectBackgroundImg(int mode)
     {
-        int t1, t2;
-        t1 = Random.Range(0, rmanager.BackgroundSprites.Length);
+        int img1, img2;
+        img1 = Random.Range(0, rmanager.BackgroundSprites.Length);
         while (true)
         {
-            t2 = Random.Range(0, rmanager.BackgroundSprites.Length);
-            if (t1 != t2)
+            img2 = Random.Range(0, rmanager.BackgroundSprites.Length);
+            if (img1 != img2)
                 break;
         }
         if (mode > 0)
         {
-            BG_LSprite.sprite = rmanager.BackgroundSprites[t1];
-            BG_RSprite.sprite = rmanager.BackgroundSprites[t2];
+            BG_LSprite.sprite = rmanager.BackgroundSprites[img1];
+            BG_RSprite.sprite = rmanager.BackgroundSprites[img2];
         }
         else
         {
-            BG_USprite.sprite = rmanager.BackgroundSprites[t1];
-            BG_DSprite.sprite = rmanager.BackgroundSprites[t2];
+            BG_USprite.sprite = rmanager.BackgroundSprites[img1];
+            BG_DSprite.sprite = rmanager.BackgroundSprites[img2];
         }
     }
 
@@ -598,8 +598,8 @@ public class GameUIController : MonoBehaviour {
             }
             // The button is hidden after 2 seconds, once the coins have flown, and its click guard
             // is reset with it.
-            Timer t11 = Timer.createTimer("DisableVideoButton");
-            t11.startTiming(2.0f, DisableVideoButton, null, true, false, true);
+            Timer videoButtonTimer = Timer.createTimer("DisableVideoButton");
+            videoButtonTimer.startTiming(2.0f, DisableVideoButton, null, true, false, true);
         }
     }
 
@@ -812,8 +812,8 @@ public class GameUIController : MonoBehaviour {
         }
         else
         {
-            Timer t11 = Timer.createTimer("ReliveWinPop");
-            t11.startTiming(1, ReliveWinPop, null, true, false, true);
+            Timer reliveWinTimer = Timer.createTimer("ReliveWinPop");
+            reliveWinTimer.startTiming(1, ReliveWinPop, null, true, false, true);
         }
     }
 
@@ -906,8 +906,8 @@ public class GameUIController : MonoBehaviour {
     void VideoAdWait()
     {
         Loading.SetActive(true);
-        Timer t5 = Timer.createTimer("DisableLoading");
-        t5.startTiming(5f, DisableLoading, null, true, false, true);
+        Timer loadingTimer = Timer.createTimer("DisableLoading");
+        loadingTimer.startTiming(5f, DisableLoading, null, true, false, true);
     }
 
     public void DisableLoading()
@@ -922,8 +922,8 @@ public class GameUIController : MonoBehaviour {
         Heart.SetActive(false);
 
         GameOverUI();
-        Timer t11 = Timer.createTimer("GameOverPopDelay");
-        t11.startTiming(0.3f, GameOverPopDelay, null, true, false, true);
+        Timer gameOverPopTimer = Timer.createTimer("GameOverPopDelay");
+        gameOverPopTimer.startTiming(0.3f, GameOverPopDelay, null, true, false, true);
     }
 
     public void SpendCoinBackToGame()
@@ -1025,8 +1025,8 @@ public class GameUIController : MonoBehaviour {
         // New roles are created after a short delay so the objects destroyed by CleanScreen are
         // gone first and role holds only the new pair. No followers are created here, so
         // childCount stays at 2 after a revive.
-        Timer t13 = Timer.createTimer("InitRoles");
-        t13.startTiming(0.05f, InitRoles, null, true, false, true);
+        Timer initRolesTimer = Timer.createTimer("InitRoles");
+        initRolesTimer.startTiming(0.05f, InitRoles, null, true, false, true);
 
 
     }
@@ -1095,16 +1095,16 @@ public class GameUIController : MonoBehaviour {
         if (PlayerPrefs.GetInt("GameGuide") < 3)
         {
             GameGuide.transform.parent.gameObject.SetActive(true);
-            int t_i = PlayerPrefs.GetInt("GameGuide");
-            t_i++;
-            PlayerPrefs.SetInt("GameGuide", t_i);
+            int guideTimes = PlayerPrefs.GetInt("GameGuide");
+            guideTimes++;
+            PlayerPrefs.SetInt("GameGuide", guideTimes);
 
             Time.timeScale = 0;
         }
         else
         {
-            Timer t4 = Timer.createTimer("ObstacleBorn");
-            t4.startTiming(0.5f, ObstacleBorn, null, true, false, true);
+            Timer obstacleTimer = Timer.createTimer("ObstacleBorn");
+            obstacleTimer.startTiming(0.5f, ObstacleBorn, null, true, false, true);
         }
     }
 
@@ -1112,8 +1112,8 @@ public class GameUIController : MonoBehaviour {
     {
         Time.timeScale = 1;
         GameGuide.transform.parent.gameObject.SetActive(false);
-        Timer t4 = Timer.createTimer("ObstacleBorn");
-        t4.startTiming(0.5f, ObstacleBorn, null, true, false, true);
+        Timer obstacleTimer = Timer.createTimer("ObstacleBorn");
+        obstacleTimer.startTiming(0.5f, ObstacleBorn, null, true, false, true);
         MusicBackground.Instance.PlaySound(3);
     }
 

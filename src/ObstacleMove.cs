@@ -9,7 +9,7 @@ public class ObstacleMove : MonoBehaviour
     public float speed;
     bool move;
     Vector3 deadPos;
-    Vector3 RoleX;
+    Vector3 RolePos;
     float X_size;
     bool addedScore;
     GameObject Role;
@@ -24,7 +24,7 @@ public class ObstacleMove : MonoBehaviour
         Role = GameObject.Find("Role");
         // The first runner's position is sampled once, at Start, to serve as the scoring and death
         // reference.
-        RoleX = Role.transform.GetChild(0).transform.position;
+        RolePos = Role.transform.GetChild(0).transform.position;
         // This is the world-space width and serves as the extent along whichever axis the obstacle
         // moves.
         X_size = gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.x * gameObject.transform.localScale.x;       
@@ -59,7 +59,7 @@ public class ObstacleMove : MonoBehaviour
         {
             // A point is given when the trailing edge clears the runner by 0.4 units; the
             // addedScore flag keeps it to once per obstacle.
-            if (gameObject.transform.position.x + X_size / 2 < RoleX.x - 0.4f && !addedScore)
+            if (gameObject.transform.position.x + X_size / 2 < RolePos.x - 0.4f && !addedScore)
             {
                 addedScore = true;
                 GameUIController.instance.UpdateScore();
@@ -67,7 +67,7 @@ public class ObstacleMove : MonoBehaviour
         }
         else
         {
-            if (gameObject.transform.position.y + X_size / 2 < RoleX.y - 0.4f && !addedScore)
+            if (gameObject.transform.position.y + X_size / 2 < RolePos.y - 0.4f && !addedScore)
             {
                 addedScore = true;
                 GameUIController.instance.UpdateScore();
@@ -89,7 +89,7 @@ public class ObstacleMove : MonoBehaviour
     {
         if (GameGlobal.GetInstance().GameMode == 0)
         {
-            if (gameObject.transform.position.x - X_size / 2 < RoleX.x)
+            if (gameObject.transform.position.x - X_size / 2 < RolePos.x)
             {
                 Role.transform.GetChild(0).GetComponent<PlayerController>().PlayerDeath(1);
                 Role.transform.GetChild(1).GetComponent<PlayerController>().PlayerDeath(1);
@@ -103,7 +103,7 @@ public class ObstacleMove : MonoBehaviour
         }
         else
         {
-            if (gameObject.transform.position.y - X_size / 2 < RoleX.y)
+            if (gameObject.transform.position.y - X_size / 2 < RolePos.y)
             {
                 Role.transform.GetChild(0).GetComponent<PlayerController>().PlayerDeath(1);
                 Role.transform.GetChild(1).GetComponent<PlayerController>().PlayerDeath(1);

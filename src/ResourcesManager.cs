@@ -109,7 +109,7 @@ public class ResourcesManager {
         string[] select1 = new string[] { "Sprites/chinese/xuanzejuese1", "Sprites/english/xuanzejuese1" };
         string[] select2 = new string[] { "Sprites/chinese/xuanzejuese2", "Sprites/english/xuanzejuese2" };
         string[] selectRole = new string[] { "Sprites/chinese/xuanzhong", "Sprites/english/xuanzhong" };
-        string[] star = new string[] { "Sprites/chinese/shuangtiao-h", "Sprites/english/shuangtiao-h" };
+        string[] guide = new string[] { "Sprites/chinese/shuangtiao-h", "Sprites/english/shuangtiao-h" };
         string[] jump = new string[] { "Sprites/chinese/shuangdiao", "Sprites/english/shangdian" };
 
         string[] continueImgs = new string[] { "Sprites/chinese/jixu", "Sprites/english/jixu" };
@@ -140,7 +140,7 @@ public class ResourcesManager {
             SelectImg2Sprites[lang] = Resources.Load<Sprite>(select2[lang]);
             SelectRoleSprites[lang] = Resources.Load<Sprite>(selectRole[lang]);
             
-            GameGuideSprites[lang] = Resources.Load<Sprite>(star[lang]);
+            GameGuideSprites[lang] = Resources.Load<Sprite>(guide[lang]);
 
             ContinueSprites[lang] = Resources.Load<Sprite>(continueImgs[lang]);
             FreeSprites[lang] = Resources.Load<Sprite>(freeImgs[lang]);

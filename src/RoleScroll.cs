@@ -29,7 +29,7 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
     /// Index of the role last centered, so the selection sound plays only when the centered role
     /// changes.
     /// </summary>
-    private int isRoleNow = 0;
+    private int centeredRole = 0;
 
     void Awake()
     {
@@ -94,22 +94,22 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                     roles[roleIndex].transform.localPosition = roleBack;
                 }
             }
-            Vector3 roleIndex0 = roles[0].transform.localPosition;
+            Vector3 role0Position = roles[0].transform.localPosition;
             // After a full cycle, with role 0 back at or left of center, the offset is rebased to
             // role 0 so it stays bounded.
-            if ( x >= (roles.Length - 1) * move.x_step && roleIndex0.x <= 0)
+            if ( x >= (roles.Length - 1) * move.x_step && role0Position.x <= 0)
             {
                 // The new x is the pixel position converted back to fixed point; the aim shifts with it.
-                move.x_aim += (int)(roleIndex0.x * (1 << 16)) - move.x;
-                move.x = (int)(roleIndex0.x * (1 << 16));
+                move.x_aim += (int)(role0Position.x * (1 << 16)) - move.x;
+                move.x = (int)(role0Position.x * (1 << 16));
             }
         }else if (x < 0 && x > -Screen.width /2)
         {
             // Slightly left of center: only the last role is moved to the left of role 0, to fill
             // the gap.
-            Vector3 roleIndex0 = roles[0].transform.localPosition;
-            roleIndex0.x -= move.x_step;
-            roles[roles.Length - 1].transform.localPosition = roleIndex0;
+            Vector3 role0Position = roles[0].transform.localPosition;
+            role0Position.x -= move.x_step;
+            roles[roles.Length - 1].transform.localPosition = role0Position;
         }else if (x < -(Screen.width + move.x_step) / 2)
         {
             // Mirror of the right-hand case, with roles past the left edge moved to the right of
@@ -130,11 +130,11 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                     roles[roleIndex].transform.localPosition = roleBack;
                 }
             }
-            Vector3 roleIndex0 = roles[0].transform.localPosition;
-            if (x <= -(roles.Length - 1) * move.x_step && roleIndex0.x >= 0)
+            Vector3 role0Position = roles[0].transform.localPosition;
+            if (x <= -(roles.Length - 1) * move.x_step && role0Position.x >= 0)
             {
-                move.x_aim += (int)(roleIndex0.x * (1 << 16)) - move.x;
-                move.x = (int)(roleIndex0.x * (1 << 16));
+                move.x_aim += (int)(role0Position.x * (1 << 16)) - move.x;
+                move.x = (int)(role0Position.x * (1 << 16));
             }
         }
     }
@@ -198,12 +198,12 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                 // Scale shrinks with distance: 0.635 at center and 0.535 at 100 pixels; roles that
                 // are not centered stay at 0.5.
                 scale = 0.635f - Mathf.Abs(scale) / 1000;
-                if (isRoleNow != index)
+                if (centeredRole != index)
                 {
                     // 选中时音效
                     MusicBackground.Instance.PlaySound(5);
                 }
-                isRoleNow = index;
+                centeredRole = index;
             }
             else
             {
