@@ -38,8 +38,7 @@ public class BuildDate : MonoBehaviour
         var version = Version();
         var jan2k = new DateTime(2000, 1, 1);
         var offset = new TimeSpan(version.Build, 0, 0, version.Revision * 2);
-        var date = jan2k.Add(offset);
-        return date;
+        return jan2k.Add(offset);
     }
 
     public static string ToString(string format = null)

@@ -27,8 +27,7 @@ public class GameGlobal {
 
     public string GetRoleKey(int idx)
     {
-        string Role_Key = "Role" + idx;
-        return Role_Key;
+        return "Role" + idx;
     }
 
     private static GameGlobal instance;

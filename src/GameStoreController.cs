@@ -40,7 +40,6 @@ public class GameStoreController : MonoBehaviour {
     // Use this for initialization
     void Start () {
         R1R2 = 1;
-        int idx1 = PlayerPrefs.GetInt(Constants.ROLE_2_USING);
         int coin = PlayerPrefs.GetInt(Constants.COIN_NUM);
         CoinNumText.text = coin.ToString();
         // Sprite index is role index plus one, so slot 0 of RoleImgsSprites is not a role.
@@ -99,12 +98,12 @@ public class GameStoreController : MonoBehaviour {
             if(R1R2 == 1)
             {
                 PlayerPrefs.SetInt(Constants.ROLE_1_USING, RoleReadyIndex);
-                Role1Img.sprite = rmanager.RoleImgsSprites[RoleReadyIndex + 1]; ;
+                Role1Img.sprite = rmanager.RoleImgsSprites[RoleReadyIndex + 1];
             }
             else if(R1R2 == 2)
             {
                 PlayerPrefs.SetInt(Constants.ROLE_2_USING, RoleReadyIndex);
-                Role2Img.sprite = rmanager.RoleImgsSprites[RoleReadyIndex + 1]; ;
+                Role2Img.sprite = rmanager.RoleImgsSprites[RoleReadyIndex + 1];
             }
         }
         else

@@ -258,8 +258,7 @@ public class GameUIController : MonoBehaviour {
 
         for (int i = 0; i < 2; i++)
         {
-            int t_Score = PlayerPrefs.GetInt(strQueryName[i]);
-            LeaderboardManager.instance().ReportScoreToGameCenter(t_Score, RankingID[i]);
+            LeaderboardManager.instance().ReportScoreToGameCenter(PlayerPrefs.GetInt(strQueryName[i]), RankingID[i]);
         }
     }
 
@@ -325,8 +324,7 @@ public class GameUIController : MonoBehaviour {
         GameStartUI.SetActive(false);
         MusicBackground.Instance.PlaySound(3);
 
-        int t_CoinNum = PlayerPrefs.GetInt("CoinNum");
-        GameStoreController.instance.CoinNumText.text = t_CoinNum.ToString();
+        GameStoreController.instance.CoinNumText.text = PlayerPrefs.GetInt("CoinNum").ToString();
     }
 
     /*********************************设置ON******************************/
@@ -337,8 +335,7 @@ public class GameUIController : MonoBehaviour {
 
         Setting.SetActive(true);
 
-        Animator tAnmation = Setting.GetComponent<Animator>();
-        if (tAnmation == null)
+        if (Setting.GetComponent<Animator>() == null)
             Setting.AddComponent<Animator>().runtimeAnimatorController = animatorSetting;
         // When ads have been removed, the ad and restore buttons are hidden and the two remaining
         // buttons are moved closer together.
@@ -532,8 +529,7 @@ public class GameUIController : MonoBehaviour {
     {
         for (int i = 0; i < obstacleObj.transform.childCount; i++)
         {
-            GameObject tobj = obstacleObj.transform.GetChild(i).gameObject;
-            Destroy(tobj);
+            Destroy(obstacleObj.transform.GetChild(i).gameObject);
         }
         for (int j = 0; j < role.childCount; j++)
         {
@@ -591,8 +587,7 @@ public class GameUIController : MonoBehaviour {
             {
                 GameObject tempCoin = Instantiate(coinPrefabs, VideoButton.transform);
                 tempCoin.transform.position = VideoButton.transform.position;
-                Vector3 targetPosition = coinImg.transform.position;
-                tempCoin.GetComponent<FlyProgress>().targetPosition = new Vector3(targetPosition.x, targetPosition.y, targetPosition.z);
+                tempCoin.GetComponent<FlyProgress>().targetPosition = coinImg.transform.position;
                 tempCoin.GetComponent<FlyProgress>().popType = 1;
                 tempCoin.GetComponent<FlyProgress>().Flying();
             }
@@ -1154,7 +1149,6 @@ public class GameUIController : MonoBehaviour {
 
     public void ShowInterLog()
     {
-        string t = AdsManager.instance().InterLog();
-        adLog.text = t;
+        adLog.text = AdsManager.instance().InterLog();
     }
 }

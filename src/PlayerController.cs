@@ -28,7 +28,7 @@ public class PlayerController : MonoBehaviour
     }
     void Awake()
     {
-        instance = this;;
+        instance = this;
     }
     // Update is called once per frame
     void Update()

@@ -188,7 +188,7 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
         }
         for (int index = 0; index < roles.Length; index ++)
         {
-            float scale = ((RectTransform)roles[index].transform).GetComponent<RectTransform>().anchoredPosition.x;
+            float scale = roles[index].transform.GetComponent<RectTransform>().anchoredPosition.x;
             // Within 135 pixels of center, half a role width, the role counts as centered.
             if (Mathf.Abs(scale) < 135)
             {
@@ -210,7 +210,7 @@ public class RoleScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                 roles[index].transform.GetChild(2).gameObject.SetActive(false);
                 scale = 0.5f;
             }
-            ((RectTransform)roles[index].transform).GetComponent<RectTransform>().localScale = new Vector3(scale, scale, scale);
+            roles[index].transform.GetComponent<RectTransform>().localScale = new Vector3(scale, scale, scale);
         }
     }
 
