@@ -162,7 +162,7 @@ public class AdsManager {
     {
         // Probes AdInterType values 0 through 5. interReady returns false for any value it does
         // not list.
-        for (int curr_inter = 0; curr_inter < 6; curr_inter ++)
+        for (int curr_inter = 0; curr_inter < (int)AdInterType.AD_INTER_NUM; curr_inter ++)
         {
             if (interReady((AdInterType)curr_inter))
             {
@@ -179,7 +179,7 @@ public class AdsManager {
     /// </summary>
     private AdBannerType GenBannerCN()
     {
-        const int ad_num = 3;
+        const int ad_num = (int)AdBannerType.AD_BANNER_NUM;
 
         int val_add = 0;
 
@@ -215,7 +215,7 @@ public class AdsManager {
     /// </summary>
     private AdInterType GenInterCN()
     {
-        const int ad_num = 6;
+        const int ad_num = (int)AdInterType.AD_INTER_NUM;
 
         int val_add = 0;
 
@@ -272,7 +272,7 @@ public class AdsManager {
     /// </summary>
     private AdInterType GenInterEN()
     {
-        const int ad_num = 6;
+        const int ad_num = (int)AdInterType.AD_INTER_NUM;
 
         int val_add = 0;
 

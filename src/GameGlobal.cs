@@ -21,7 +21,7 @@ public class GameGlobal {
     public float[,] bgTiao_RGB = new float[,] { { 161, 73, 63 },      { 161 , 73, 63 }, { 157 , 126, 20 }, { 40 , 59 , 98 }, { 79 , 98 , 40 }, { 40 , 98 , 98 }, { 81 , 61 , 111 } };
 
     public void SetGameMode(int mode) {
-        PlayerPrefs.SetInt("GameMode", mode);
+        PlayerPrefs.SetInt(Constants.GAMEMODE, mode);
         this.GameMode = mode;
     }
 

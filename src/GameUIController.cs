@@ -135,7 +135,7 @@ public class GameUIController : MonoBehaviour {
 
         adLog.text = string.Empty;
         
-        CoinNum = PlayerPrefs.GetInt("CoinNum");
+        CoinNum = PlayerPrefs.GetInt(Constants.COIN_NUM);
         CoinNumText.text = CoinNum.ToString();
         GameGlobal.GetInstance().attachCoinNumText(CoinNumText);
 
@@ -158,15 +158,15 @@ public class GameUIController : MonoBehaviour {
 
         // The best score shown follows the saved mode: 0 is up/down, any other value is
         // left/right.
-        if (PlayerPrefs.GetInt("GameMode") == 0)
+        if (PlayerPrefs.GetInt(Constants.GAMEMODE) == 0)
         {
-            BestScoreText.text = PlayerPrefs.GetInt("UpDownScore").ToString();
-            GO_BestScoreText.text = PlayerPrefs.GetInt("UpDownScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.UD_SCORE).ToString();
+            GO_BestScoreText.text = PlayerPrefs.GetInt(Constants.UD_SCORE).ToString();
         }
         else
         {
-            BestScoreText.text = PlayerPrefs.GetInt("LeftRightScore").ToString();
-            GO_BestScoreText.text = PlayerPrefs.GetInt("LeftRightScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.LR_SCORE).ToString();
+            GO_BestScoreText.text = PlayerPrefs.GetInt(Constants.LR_SCORE).ToString();
         }
 
         SetBackgroundColor();
@@ -253,7 +253,7 @@ public class GameUIController : MonoBehaviour {
     /*********************************上传成绩********************************/
     void CommitToLeaderboard()
     {
-        string[] strQueryName = { "UpDownScore", "LeftRightScore" };
+        string[] strQueryName = { Constants.UD_SCORE, Constants.LR_SCORE };
         string[] RankingID = { "LEADERBOARD_ID_UPDOWN", "LEADERBOARD_ID_LEFTRIGHT" };
 
         for (int i = 0; i < 2; i++)
@@ -303,12 +303,12 @@ public class GameUIController : MonoBehaviour {
         if(GameGlobal.GetInstance().GameMode > 0)
         {
             GameGlobal.GetInstance().SetGameMode(0);
-            BestScoreText.text = PlayerPrefs.GetInt("UpDownScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.UD_SCORE).ToString();
         }
         else
         {
             GameGlobal.GetInstance().SetGameMode(1);
-            BestScoreText.text = PlayerPrefs.GetInt("LeftRightScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.LR_SCORE).ToString();
         }
         ModeSprites.GetComponent<Image>().sprite = rmanager.GameModeSprites[GameGlobal.GetInstance().GameMode, LANG];
         MusicBackground.Instance.PlaySound(3);
@@ -324,7 +324,7 @@ public class GameUIController : MonoBehaviour {
         GameStartUI.SetActive(false);
         MusicBackground.Instance.PlaySound(3);
 
-        GameStoreController.instance.CoinNumText.text = PlayerPrefs.GetInt("CoinNum").ToString();
+        GameStoreController.instance.CoinNumText.text = PlayerPrefs.GetInt(Constants.COIN_NUM).ToString();
     }
 
     /*********************************设置ON******************************/
@@ -339,7 +339,7 @@ public class GameUIController : MonoBehaviour {
             Setting.AddComponent<Animator>().runtimeAnimatorController = animatorSetting;
         // When ads have been removed, the ad and restore buttons are hidden and the two remaining
         // buttons are moved closer together.
-        if (PlayerPrefs.GetInt("AdRemoved") > 0)
+        if (PlayerPrefs.GetInt(ConstantsADs.AD_REMOVED) > 0)
         {
             AdButtonObj.SetActive(false);
             RestoreObj.SetActive(false);
@@ -357,14 +357,14 @@ public class GameUIController : MonoBehaviour {
             return;
 
         // The stored Sound flag is flipped: 0 means off, any value above 0 means on.
-        if (PlayerPrefs.GetInt("Sound") > 0)
+        if (PlayerPrefs.GetInt(Constants.SOUND) > 0)
         {
-            PlayerPrefs.SetInt("Sound", 0);
+            PlayerPrefs.SetInt(Constants.SOUND, 0);
             soundButton.image.sprite = Resources.Load<Sprite>("Sprites/icon/guandiaoshengyin");
         }
         else
         {
-            PlayerPrefs.SetInt("Sound", 1);
+            PlayerPrefs.SetInt(Constants.SOUND, 1);
             soundButton.image.sprite = Resources.Load<Sprite>("Sprites/icon/guanyinyue");
         }
         MusicBackground.Instance.PlaySound(3);
@@ -457,8 +457,8 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     void RoleIntoScene()
     {
-        int R1_id = PlayerPrefs.GetInt("Role1_Using");
-        int R2_id = PlayerPrefs.GetInt("Role2_Using");
+        int R1_id = PlayerPrefs.GetInt(Constants.ROLE_1_USING);
+        int R2_id = PlayerPrefs.GetInt(Constants.ROLE_2_USING);
         Role1 = Instantiate(PrefabRole[R1_id], role);
         Role2 = Instantiate(PrefabRole[R2_id], role);
         Role1.transform.SetParent(role);
@@ -510,11 +510,11 @@ public class GameUIController : MonoBehaviour {
         GameStartUI.SetActive(true);
         if (GameGlobal.GetInstance().GameMode == 0)
         {
-            BestScoreText.text = PlayerPrefs.GetInt("UpDownScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.UD_SCORE).ToString();
         }
         else
         {
-            BestScoreText.text = PlayerPrefs.GetInt("LeftRightScore").ToString();
+            BestScoreText.text = PlayerPrefs.GetInt(Constants.LR_SCORE).ToString();
         }
 
         /*清理角色和障碍物*/
@@ -580,8 +580,8 @@ public class GameUIController : MonoBehaviour {
         else
         {
             // The coins are saved at once, while the 15 flying coins are only a visual effect.
-            int Coin = PlayerPrefs.GetInt("CoinNum") + 15;
-            PlayerPrefs.SetInt("CoinNum", Coin);
+            int Coin = PlayerPrefs.GetInt(Constants.COIN_NUM) + 15;
+            PlayerPrefs.SetInt(Constants.COIN_NUM, Coin);
 
             for (int i = 0; i < 15; i++)
             {
@@ -613,13 +613,13 @@ public class GameUIController : MonoBehaviour {
         titleScoreImg.gameObject.transform.parent.gameObject.SetActive(false);
         GO_ScoreText.text = Score.ToString();
 
-        if (PlayerPrefs.GetInt("GameMode") == 0)
+        if (PlayerPrefs.GetInt(Constants.GAMEMODE) == 0)
         {
-            GO_BestScoreText.text = PlayerPrefs.GetInt("UpDownScore").ToString();
+            GO_BestScoreText.text = PlayerPrefs.GetInt(Constants.UD_SCORE).ToString();
         }
         else
         {
-            GO_BestScoreText.text = PlayerPrefs.GetInt("LeftRightScore").ToString();
+            GO_BestScoreText.text = PlayerPrefs.GetInt(Constants.LR_SCORE).ToString();
         }
 
         // Followers are hidden so they do not stay on screen after their roles have stopped.
@@ -641,16 +641,16 @@ public class GameUIController : MonoBehaviour {
         }
 
         //评论
-        int CommentTimes = PlayerPrefs.GetInt("CommentTimes");
+        int CommentTimes = PlayerPrefs.GetInt(Constants.CommentTimes);
         if (CommentTimes < 10)
         {
             CommentTimes++;
-            PlayerPrefs.SetInt("CommentTimes", CommentTimes);
+            PlayerPrefs.SetInt(Constants.CommentTimes, CommentTimes);
         }
         if (CommentTimes >= 10 && CommentTimes < 20)
         {
             CommentPanel.SetActive(true);
-            PlayerPrefs.SetInt("CommentTimes", 0);
+            PlayerPrefs.SetInt(Constants.CommentTimes, 0);
         }
     }
 
@@ -665,7 +665,7 @@ public class GameUIController : MonoBehaviour {
         BtnGameComments();
         // A count of 30 is neither below 10 nor between 10 and 19, so the rating panel never opens
         // again after the player chooses to rate.
-        PlayerPrefs.SetInt("CommentTimes", 30);
+        PlayerPrefs.SetInt(Constants.CommentTimes, 30);
     }
 
     void CommitNewScore(int mode,int newScore)
@@ -685,18 +685,18 @@ public class GameUIController : MonoBehaviour {
         // that ends by revive or quitting still keeps it.
         if (GameGlobal.GetInstance().GameMode > 0)
         {
-            if (Score > PlayerPrefs.GetInt("LeftRightScore"))
+            if (Score > PlayerPrefs.GetInt(Constants.LR_SCORE))
             {
-                PlayerPrefs.SetInt("LeftRightScore", Score);
+                PlayerPrefs.SetInt(Constants.LR_SCORE, Score);
                 CommitNewScore(1, Score);
                 //上传score
             }
         }
         else
         {
-            if (Score > PlayerPrefs.GetInt("UpDownScore"))
+            if (Score > PlayerPrefs.GetInt(Constants.UD_SCORE))
             {
-                PlayerPrefs.SetInt("UpDownScore", Score);
+                PlayerPrefs.SetInt(Constants.UD_SCORE, Score);
                 CommitNewScore(0, Score);
                 //上传score
             }
@@ -705,10 +705,10 @@ public class GameUIController : MonoBehaviour {
         // One coin is awarded for every 5 points, for example at scores 5, 10 and 15.
         if (Score % 5 == 0)
         {
-            int coin = PlayerPrefs.GetInt("CoinNum");
+            int coin = PlayerPrefs.GetInt(Constants.COIN_NUM);
             coin++;
 
-            PlayerPrefs.SetInt("CoinNum", coin);
+            PlayerPrefs.SetInt(Constants.COIN_NUM, coin);
             GameGlobal.GetInstance().coinNumText.text = coin.ToString();
             PlayGoldParticle();
         }
@@ -925,12 +925,12 @@ public class GameUIController : MonoBehaviour {
     {
         Heart.SetActive(false);
 
-        int t_CoinNum = PlayerPrefs.GetInt("CoinNum");
+        int t_CoinNum = PlayerPrefs.GetInt(Constants.COIN_NUM);
         // A revive costs 50 coins. With fewer, nothing is spent and a notice is shown.
         if (t_CoinNum >= 50)
         {
             t_CoinNum = t_CoinNum - 50;
-            PlayerPrefs.SetInt("CoinNum", t_CoinNum);
+            PlayerPrefs.SetInt(Constants.COIN_NUM, t_CoinNum);
             CoinNumText.text = t_CoinNum.ToString();
             GameGlobal.GetInstance().coinNumText.text = t_CoinNum.ToString();
             BackToGameAgain();
@@ -951,8 +951,8 @@ public class GameUIController : MonoBehaviour {
 
     void InitRoles()
     {
-        int R1_id = PlayerPrefs.GetInt("Role1_Using");
-        int R2_id = PlayerPrefs.GetInt("Role2_Using");
+        int R1_id = PlayerPrefs.GetInt(Constants.ROLE_1_USING);
+        int R2_id = PlayerPrefs.GetInt(Constants.ROLE_2_USING);
         Role1 = Instantiate(PrefabRole[R1_id], role);
         Role2 = Instantiate(PrefabRole[R2_id], role);
         Role1.transform.SetParent(role);
@@ -1087,12 +1087,12 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     public void SetGameGuide()
     {
-        if (PlayerPrefs.GetInt("GameGuide") < 3)
+        if (PlayerPrefs.GetInt(Constants.GAME_GUIDE) < 3)
         {
             GameGuide.transform.parent.gameObject.SetActive(true);
-            int guideTimes = PlayerPrefs.GetInt("GameGuide");
+            int guideTimes = PlayerPrefs.GetInt(Constants.GAME_GUIDE);
             guideTimes++;
-            PlayerPrefs.SetInt("GameGuide", guideTimes);
+            PlayerPrefs.SetInt(Constants.GAME_GUIDE, guideTimes);
 
             Time.timeScale = 0;
         }

@@ -43,7 +43,7 @@ public class MusicBackground : MonoBehaviour {
         }
         backgroundAudio = GetComponent<AudioSource>();
         // Both branches stop the music, so music starts only through PlayMusic.
-        if (PlayerPrefs.GetInt("Sound") > 0)
+        if (PlayerPrefs.GetInt(Constants.SOUND) > 0)
         {
             backgroundAudio.Stop();
         }
@@ -54,7 +54,7 @@ public class MusicBackground : MonoBehaviour {
     }
     public void PlayMusic()
     {
-        if (PlayerPrefs.GetInt("Sound") == 0)
+        if (PlayerPrefs.GetInt(Constants.SOUND) == 0)
         {
             backgroundAudio.Play();
         }
@@ -65,7 +65,7 @@ public class MusicBackground : MonoBehaviour {
     }
     public void PlaySound(int soundType)
     {
-        if (PlayerPrefs.GetInt("Sound") > 0)
+        if (PlayerPrefs.GetInt(Constants.SOUND) > 0)
         {
             return;
         }

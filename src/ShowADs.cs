@@ -139,7 +139,7 @@ public class ShowADs : MonoBehaviour
     /// </summary>
     public bool AdReady()
     {
-        if (Advertisement.isInitialized && Advertisement.IsReady("rewardedVideo"))
+        if (Advertisement.isInitialized && Advertisement.IsReady(ConstantsADs.RewardedZoneId))
         {
             return true;
         }
@@ -166,7 +166,7 @@ public class ShowADs : MonoBehaviour
     private void ShowUnityVideo()
 	{
 		var options = new ShowOptions { resultCallback = handleShowResult };
-		Advertisement.Show("rewardedVideo", options);
+		Advertisement.Show(ConstantsADs.RewardedZoneId, options);
 	}
 
     /// <summary>
@@ -177,7 +177,7 @@ public class ShowADs : MonoBehaviour
         switch (video_index)
         {
             case 0:
-                if (UnityEngine.Advertisements.Advertisement.isInitialized && UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))
+                if (UnityEngine.Advertisements.Advertisement.isInitialized && UnityEngine.Advertisements.Advertisement.IsReady(ConstantsADs.RewardedZoneId))
                 {
                     return true;
                 }
