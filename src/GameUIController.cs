@@ -356,7 +356,7 @@ public class GameUIController : MonoBehaviour {
         if (isBegin == true)
             return;
 
-        // The stored Sound flag is flipped: 0 means off, any value above 0 means on.
+        // The stored Sound flag is flipped: 0 means sound on, any value above 0 means muted.
         if (PlayerPrefs.GetInt(Constants.SOUND) > 0)
         {
             PlayerPrefs.SetInt(Constants.SOUND, 0);
